@@ -1,0 +1,9 @@
+using UnityEngine;
+
+[ExecuteInEditMode]
+public class GridSnap: MonoBehaviour {
+	
+	void Update () {
+		
+	}
+}

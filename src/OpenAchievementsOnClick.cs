@@ -1,0 +1,12 @@
+using UnityEngine;
+
+
+public class OpenAchievementsOnClick : MonoBehaviour {
+
+	
+	void OnClick () {
+		SA_Singleton<GooglePlayManager>.instance.showAchievementsUI();
+	
+	}
+
+}
