@@ -25,6 +25,39 @@ public class State
 	}
 }
 #endregion
+#region "Transition"
+public delegate void SMDelegate ();
+
+public class Transition
+{
+	public State source;
+	public State target;
+	public string triggerAction;
+	public SMDelegate onTransiteOut;
+	public SMDelegate onTransiteIn;
+	
+	public Transition (State source, State target, string triggerAction, SMDelegate onTransiteOut, SMDelegate onTransiteIn)
+	{
+		this.source = source;
+		this.target = target;
+		this.triggerAction = triggerAction;
+		this.onTransiteOut = onTransiteOut;
+		this.onTransiteIn = onTransiteIn;
+	}
+	
+	public void Execute ()
+	{
+		if (onTransiteOut != null)
+		{
+			onTransiteOut ();
+		}
+		if (onTransiteIn != null)
+		{
+			onTransiteIn ();
+		}
+	}
+}
+#endregion
 #region "State Machine"
 public class StateMachine
 {

@@ -1,0 +1,11 @@
+public enum UpgradeType
+{
+    AUXILIAR_ELECTRONIC,
+    COMPUTER,
+    GRAVITON,
+    MATERIALS,
+    PROPULSORS,
+    REACTOR,
+    STABILIZERS,
+    TURBONUKE
+}
