@@ -122,7 +122,7 @@ public static class Scenes
         GameObject endCamera = Make("EndCamera", 180, 10);
         DramaticCamera dramatic = endCamera.AddComponent<DramaticCamera>();
         dramatic.offset = new Vector3(0, 2, -8);
-        dramatic.speed = 2;
+        dramatic.speed = 20;
         endCamera.SetActive(false);
 
         GameObject manager = Make("RaceManager");
