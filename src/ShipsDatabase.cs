@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -34,11 +33,7 @@ public class ShipsDatabase
             ShipDefinition ship = new ShipDefinition();
             ship.ID = int.Parse(grid[0, y]);
             ship.tier = int.Parse(grid[1, y]);
-            ship.baseProperties = new ShipProperties();
-            ship.baseProperties.potency = float.Parse(grid[2, y], CultureInfo.InvariantCulture);
-            ship.baseProperties.agravity = float.Parse(grid[3, y], CultureInfo.InvariantCulture);
-            ship.baseProperties.weight = float.Parse(grid[4, y], CultureInfo.InvariantCulture);
-            ship.baseProperties.nitroTime = float.Parse(grid[5, y], CultureInfo.InvariantCulture);
+            ship.baseProperties = ShipProperties.FromCsv(grid, y);
             ship.prefab = Resources.Load<GameObject>(grid[6, y]);
             ships.Add(ship);
         }

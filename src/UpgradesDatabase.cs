@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -34,11 +33,7 @@ public class UpgradesDatabase
             UpgradeDefinition upgrade = new UpgradeDefinition();
             upgrade.type = (UpgradeType)System.Enum.Parse(typeof(UpgradeType), grid[0, y]);
             upgrade.tier = int.Parse(grid[1, y]);
-            upgrade.properties = new ShipProperties();
-            upgrade.properties.potency = float.Parse(grid[2, y], CultureInfo.InvariantCulture);
-            upgrade.properties.agravity = float.Parse(grid[3, y], CultureInfo.InvariantCulture);
-            upgrade.properties.weight = float.Parse(grid[4, y], CultureInfo.InvariantCulture);
-            upgrade.properties.nitroTime = float.Parse(grid[5, y], CultureInfo.InvariantCulture);
+            upgrade.properties = ShipProperties.FromCsv(grid, y);
             upgrades.Add(upgrade);
         }
     }

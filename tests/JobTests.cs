@@ -40,9 +40,7 @@ public class JobTests : SceneTest
         ShipController ship = Find<ShipController>("PlayerShip");
         Func<float, float> shiftAt = rpm =>
         {
-            ship.currentGear = 1;
-            ship.currentRPM = rpm;
-            ship.UpdateGoodGear();
+            JudgeInFirstGear(ship, rpm);
             ship.GearUp();
             ship.CalculateSpeed();
             return ship.currentRPM;

@@ -34,9 +34,7 @@ public class RuleTests : SceneTest
         ShipController ship = Find<ShipController>("PlayerShip");
         Func<float, string> judge = rpm =>
         {
-            ship.currentGear = 1;
-            ship.currentRPM = rpm;
-            ship.UpdateGoodGear();
+            JudgeInFirstGear(ship, rpm);
             return (ship.goodGear ? "good" : "") + (ship.perfectGear ? " perfect" : "");
         };
         // Gear 1: good 5000 to 7200, perfect 6000 to 6800.

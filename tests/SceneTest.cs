@@ -49,6 +49,14 @@ public abstract class SceneTest
         Play(5.1f);
     }
 
+    /// <summary>Puts the ship in first gear at that RPM and judges its shift window.</summary>
+    protected static void JudgeInFirstGear(ShipController ship, float rpm)
+    {
+        ship.currentGear = 1;
+        ship.currentRPM = rpm;
+        ship.UpdateGoodGear();
+    }
+
     /// <summary>What the action writes to standard output, where Debug.Log goes.</summary>
     protected static string Log(Action action)
     {
