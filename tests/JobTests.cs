@@ -31,6 +31,7 @@ public class JobTests : SceneTest
         Assert.True(race.playerArrived && race.enemyArrived);
         Assert.Equal(race.currentPlayerTime < race.currentEnemyTime, race.playerWins);
         Assert.Equal(string.Format("{0:0.000} s", race.currentPlayerTime), Find<UILabel>("PlayerTime").text);
+        Assert.True(race.maxPlayerSpeed > 0 && Find<UISlider>("PlayerRaceBar").value > 0.5f);
     }
 
     [Fact]
@@ -219,7 +220,7 @@ public class JobTests : SceneTest
     }
 
     [Fact]
-    public void GooglePlayConnectsOnlyWhenDisconnected()
+    public void GooglePlayConnectsOnlyWhenDisconnectedAndOpensItsScreens()
     {
         GooglePlayConnection.state = GPConnectionState.STATE_DISCONNECTED;
         Scenes.Menu(24);
@@ -229,6 +230,8 @@ public class JobTests : SceneTest
         PlayerLoop.Clear();
         Scenes.Menu(24);
         Assert.DoesNotContain("connecting", Log(() => Play(0.1f)));
+        Assert.Contains("achievements", Log(() => Tap("Achievements")));
+        Assert.Contains("leaderboards", Log(() => Tap("Leaderboards")));
     }
 
     [Fact]
