@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine's Object and GameObject: a plain scene of objects with their
 // components, so that the game's scripts run outside Unity. It draws nothing.
-using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
