@@ -14,10 +14,16 @@ public class JobTests : SceneTest
         RaceManager race = Find<RaceManager>("RaceManager");
         ShipController player = Find<ShipController>("PlayerShip");
         Play(4.5f);
+        Assert.True(race.gameCamera.activeSelf && !race.DramaticCamerasStart[0].activeSelf);
         Tap("Accelerator");
         Play(0.1f);
+        Assert.True(player.currentRPM > 0);
         Tap("Accelerator");
         Play(0.5f);
+        Tap("Nitro");
+        Play(0.1f);
+        Assert.True(player.nitroTime > 4);
+        float slowest = 1;
         for (int frame = 0; frame < 60 * 40 && Find<TweenAlpha>("Results").direction != "forward"; frame++)
         {
             if (player.goodGear && frame % 30 == 0)
@@ -25,9 +31,11 @@ public class JobTests : SceneTest
                 Tap("SpeedButton");
             }
             PlayerLoop.Play(1f / 60);
+            slowest = Math.Min(slowest, Time.timeScale);
         }
 
         Assert.Equal("forward", Find<TweenAlpha>("Results").direction);
+        Assert.True(slowest < 0.1f && !race.gameCamera.activeSelf);
         Assert.True(race.playerArrived && race.enemyArrived);
         Assert.Equal(race.currentPlayerTime < race.currentEnemyTime, race.playerWins);
         Assert.Equal(string.Format("{0:0.000} s", race.currentPlayerTime), Find<UILabel>("PlayerTime").text);
@@ -59,20 +67,19 @@ public class JobTests : SceneTest
     {
         ToRaceStart();
         ShipController rival = Find<ShipController>("EnemyShip");
-        int gear = rival.currentGear;
-        float lastShift = -10;
-        for (int frame = 0; frame < 60 * 8; frame++)
-        {
-            PlayerLoop.Play(1f / 60);
-            if (rival.currentGear != gear)
-            {
-                Assert.True(rival.currentRPM >= 7000);
-                Assert.True(frame / 60f - lastShift >= 2 - 1e-3);
-                lastShift = frame / 60f;
-                gear = rival.currentGear;
-            }
-        }
-        Assert.True(gear >= 3);
+        // DemoMode stops its engine, so that its RPM stays where the test puts it.
+        rival.DemoMode();
+        rival.currentRPM = 6999;
+        Play(3);
+        Assert.Equal(1, rival.currentGear);
+
+        rival.currentRPM = 7000;
+        Play(1 / 60f);
+        Assert.Equal(2, rival.currentGear);
+        Play(1.95f);
+        Assert.Equal(2, rival.currentGear);
+        Play(0.1f);
+        Assert.Equal(3, rival.currentGear);
     }
 
     [Fact]
@@ -147,6 +154,15 @@ public class JobTests : SceneTest
         float before = Math.Abs(camera.lookTarget.position.x - camera.transform.position.x);
         Play(0.5f);
         Assert.True(Math.Abs(camera.lookTarget.position.x - camera.transform.position.x) < before);
+        Transform facing = new GameObject("Facing").transform;
+        facing.position = camera.transform.position;
+        facing.LookAt(camera.lookTarget);
+        Assert.Equal(facing.rotation, camera.transform.rotation);
+
+        // The second ship into the end zone leaves the target alone.
+        (first == player ? rival : player).transform.position = first.transform.position;
+        Play(1 / 60f);
+        Assert.Equal(first.transform, camera.lookTarget.parent);
     }
 
     [Fact]

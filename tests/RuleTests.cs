@@ -51,7 +51,7 @@ public class RuleTests : SceneTest
     }
 
     [Fact]
-    public void NeutralRpmFallsToZeroNitroLastsFiveSecondsMoreAndDemoModeStopsThePhysics()
+    public void NeutralRpmFallsToZeroNitroAddsItsThrustForFiveSecondsMoreAndDemoModeStopsThePhysics()
     {
         Scenes.Race();
         Play(0.1f);
@@ -63,8 +63,14 @@ public class RuleTests : SceneTest
         ship.CalculateSpeed();
         Assert.Equal(0, ship.currentRPM);
 
+        ship.currentGear = 1;
+        Time.deltaTime = 0;
+        ship.CalculateSpeed();
+        float thrust = ship.fuerzaImpulso.x;
         ship.NitroOn();
         Assert.Equal(ship.currentProperties.nitroTime + 5, ship.nitroTime);
+        ship.CalculateSpeed();
+        Assert.Equal(thrust + ship.nitroExtra, ship.fuerzaImpulso.x, 3);
 
         Play(5);
         float rpm = ship.currentRPM;
