@@ -202,13 +202,14 @@ public class JobTests : SceneTest
     [Fact]
     public void DailyEnergyCountsDownOffersTheRewardAndStartsAgain()
     {
-        TimeScheduleManager.Instance.RegisterEvent("daily_energy", 2);
+        TimeScheduleManager.Instance.RegisterEvent("daily_energy", 3725);
         Scenes.Menu(2 / 3600f);
         GameObject window = GameObject.Find("DailyEnergy").GetComponent<GiveEnergy>().rewardWindow;
         Play(0.1f);
-        Assert.Equal("0:00:01", Find<UILabel>("EnergyTimer").text);
+        Assert.Equal("1:02:04", Find<UILabel>("EnergyTimer").text);
         Assert.False(window.activeSelf);
 
+        TimeScheduleManager.Instance.RegisterEvent("daily_energy", 2);
         Thread.Sleep(2100);
         Play(0.1f);
         Assert.True(window.activeSelf);
@@ -216,6 +217,7 @@ public class JobTests : SceneTest
         float energy = Economy.Instance.GetEnergy();
         GameObject.Find("DailyEnergy").SendMessage("CollectReward");
         Play(0.1f);
+        Reload<Economy>();
         Assert.Equal(energy + 20, Economy.Instance.GetEnergy());
         Assert.False(window.activeSelf);
         Assert.Equal("0:00:01", Find<UILabel>("EnergyTimer").text);
