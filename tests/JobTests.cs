@@ -39,7 +39,8 @@ public class JobTests : SceneTest
         Assert.True(race.playerArrived && race.enemyArrived);
         Assert.Equal(race.currentPlayerTime < race.currentEnemyTime, race.playerWins);
         Assert.Equal(string.Format("{0:0.000} s", race.currentPlayerTime), Find<UILabel>("PlayerTime").text);
-        Assert.True(race.maxPlayerSpeed > 0 && Find<UISlider>("PlayerRaceBar").value > 0.5f);
+        Assert.True(race.maxPlayerSpeed > 0 && Find<UISlider>("PlayerRaceBar").value > 0.5f && Find<UISlider>("EnemyRaceBar").value > 0.5f);
+        Assert.InRange(float.Parse(Find<UILabel>("TimeValue").text), 1, Math.Min(race.currentPlayerTime, race.currentEnemyTime));
     }
 
     [Fact]

@@ -95,6 +95,25 @@ public class RuleTests : SceneTest
     }
 
     [Fact]
+    public void AfterALossThePlayersArrivalOpensTheResults()
+    {
+        ToRaceStart();
+        GameObject rival = GameObject.Find("EnemyShip");
+        GameObject player = GameObject.Find("PlayerShip");
+        rival.transform.position = new Vector3(198, rival.transform.position.y, 0);
+        Play(1 / 60f);
+        rival.transform.position = new Vector3(200, rival.transform.position.y, 0);
+        Play(0.1f);
+        Assert.Equal("forward", Find<TweenAlpha>("ResultLose").direction);
+
+        player.transform.position = new Vector3(200, player.transform.position.y, 0);
+        Play(0.1f);
+        Assert.False(Find<RaceManager>("RaceManager").playerWins);
+        Assert.Equal("forward", Find<TweenAlpha>("Results").direction);
+        Assert.Equal("reverse", Find<TweenAlpha>("ResultLose").direction);
+    }
+
+    [Fact]
     public void RivalUpgradeTiersAreCappedAtSix()
     {
         PlayerStateData saved = new PlayerStateData();
