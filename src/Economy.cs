@@ -1,6 +1,5 @@
 using UnityEngine;
 
-#region first class
 [System.Serializable]
 public class EconomyData
 {
@@ -8,7 +7,6 @@ public class EconomyData
 	public float PM = 100; 
 	public float Energy = 100;
 }
-#endregion
 
 //plain singleton, the money and energy are saved on each change
 public class Economy
